@@ -1,0 +1,9 @@
+namespace ElveLor.MobileSetup.ViewModels
+{
+    public class InstructionViewModel : BaseViewModel
+    {
+        public InstructionViewModel()
+        {
+        }
+    }
+}
