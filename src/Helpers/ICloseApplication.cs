@@ -1,0 +1,10 @@
+namespace ElveLor.MobileSetup.Helpers
+{
+    /// <summary>
+    /// Implemented by each platform: closes the app.
+    /// </summary>
+    public interface ICloseApplication
+    {
+        void CloseApplication();
+    }
+}

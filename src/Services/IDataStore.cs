@@ -1,0 +1,6 @@
+namespace ElveLor.MobileSetup.Services
+{
+    public interface IDataStore<T>
+    {
+    }
+}

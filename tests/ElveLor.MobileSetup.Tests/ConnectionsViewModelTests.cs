@@ -1,0 +1,70 @@
+using System;
+using System.Linq;
+using ElveLor.MobileSetup.Models;
+using ElveLor.MobileSetup.ViewModels;
+using Xunit;
+
+namespace ElveLor.MobileSetup.Tests
+{
+    public class ConnectionsViewModelTests
+    {
+        [Fact]
+        public void TextFirmwareListFallsBackFromWifiScanAndIsShownStrongestFirst()
+        {
+            using var valve = ValveStart.Start(".txt", ValveStart.TextNetworks);
+
+            var connections = new ConnectionsViewModel().Connections;
+
+            Assert.Equal(new[] { "GET /rpc/wifi.scan", "GET /scan_results.txt" }, valve.Requests);
+            Assert.Equal(new[] { "Cafe-Guest", "HomeNet" }, connections.Select(c => c.ConnectionName));
+            Assert.Equal(new[] { "Very Good Signal", "Poor Signal" }, connections.Select(c => c.SignalStrength));
+            Assert.Equal(new[] { "fourbars.png", "twobars.png" }, connections.Select(c => c.SignalStrengthImageSource));
+            Assert.Equal(new[] { null, "lock.png" }, connections.Select(c => c.IsSecureImageSource));
+            Assert.Equal("4194308", connections[1].SecVal);
+        }
+
+        [Fact]
+        public void JsonFirmwareListIsShownStrongestFirst()
+        {
+            using var valve = ValveStart.Start(".json", ValveStart.JsonNetworks);
+
+            var connections = new ConnectionsViewModel().Connections;
+
+            Assert.Equal(new[] { "GET /rpc/wifi.scan" }, valve.Requests);
+            Assert.Equal(new[] { "Lobby", "Office" }, connections.Select(c => c.ConnectionName));
+            Assert.Equal(new[] { "Good Signal", "Very Poor Signal" }, connections.Select(c => c.SignalStrength));
+            Assert.Equal(new[] { "threebars.png", "onebars.png" }, connections.Select(c => c.SignalStrengthImageSource));
+            Assert.Equal(new[] { string.Empty, "lock.png" }, connections.Select(c => c.IsSecureImageSource));
+            Assert.All(connections, c => Assert.True(c.ConnectionsWasParsedFromJson));
+        }
+
+        [Fact]
+        public void ScanFailsWhenTheValveDoesNotAnswerOrHasNoUsableList()
+        {
+            using (ValveStart.Start(".txt", ValveStart.TextNetworks, phoneJoined: false))
+                Assert.Throws<TimeoutException>(() => new ConnectionsViewModel());
+
+            using (ValveStart.Start(".txt", ""))
+                Assert.Equal("There are no connections found.", Assert.Throws<Exception>(() => new ConnectionsViewModel()).Message);
+
+            // A security name shorter than three characters makes the whole list unreadable.
+            using (ValveStart.Start(".txt", ValveStart.TextNetworks.Replace("NONE", "NO")))
+                Assert.Equal("No connections found.", Assert.Throws<Exception>(() => new ConnectionsViewModel()).Message);
+        }
+
+        [Fact]
+        public void RequestToConnectReturnsTheValveReplyOrAFailureMessage()
+        {
+            const string url = "http://192.168.0.1/connect?as0=HomeNet&at0=4194308&ap0=secret";
+
+            using (var valve = ValveStart.Start(".txt", ValveStart.TextNetworks))
+            {
+                Assert.Equal("as0=HomeNet&at0=4194308&ap0=secret", new Connection().RequestToConnect(url));
+                Assert.Equal(new[] { "GET /connect?as0=HomeNet&at0=4194308&ap0=secret" }, valve.Requests);
+            }
+
+            using (ValveStart.Start(".txt", ValveStart.TextNetworks, phoneJoined: false))
+                Assert.Equal("Failed to connect to device.", new Connection().RequestToConnect(url));
+        }
+    }
+}
