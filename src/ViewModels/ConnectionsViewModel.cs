@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using System.Globalization;
 using System.Linq;
+using Xamarin.Forms;
 
 namespace ElveLor.MobileSetup.ViewModels
 {
@@ -17,6 +18,8 @@ namespace ElveLor.MobileSetup.ViewModels
 
         public bool IsComplete { get; set; }
 
+        public Command LoadItemsCommand { get; set; }
+
         /// <summary>
         /// Runs the blocking network scan inside the constructor, so creating this view model can
         /// throw or stall for several seconds.
@@ -25,7 +28,29 @@ namespace ElveLor.MobileSetup.ViewModels
         {
             Title = "Connections";
             IsComplete = false;
+            LoadItemsCommand = new Command(ExecuteLoadItemsCommand);
+            LoadConnections();
+        }
 
+        /// <summary>
+        /// Pull to refresh: scans again and shows the new list.
+        /// </summary>
+        void ExecuteLoadItemsCommand()
+        {
+            IsBusy = true;
+            try
+            {
+                LoadConnections();
+                OnPropertyChanged(nameof(Connections));
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+        }
+
+        void LoadConnections()
+        {
             // Prepare our dictionary of list of API connections urls
             var connectionsRequestUrls = new Dictionary<int, string>();
             // Keys must run 0..Count-1 in order, because FetchConnections indexes the dictionary
@@ -43,6 +68,7 @@ namespace ElveLor.MobileSetup.ViewModels
                 {
                     throw new Exception("No connections found.");
                 }
+                Connections.AddRange(CreateSpecialConnections());
                 IsComplete = true;
             }
             else

@@ -30,8 +30,13 @@ namespace ElveLor.MobileSetup.Views
 
         void ConnectAndNavigateToStepFive(object sender, EventArgs e)
         {
+            lblResult.Text = String.Empty;
             PrepareRegularConnection();
-            NavigateToStepFive();
+            // Nothing was sent when a secure network's password is empty: stay on its message.
+            if (lblResult.Text != "Please enter a password")
+            {
+                NavigateToStepFive();
+            }
         }
 
         public async void GoBack(object sender, EventArgs e)

@@ -1,3 +1,4 @@
+using System;
 using ElveLor.MobileSetup.ViewModels;
 
 using Xamarin.Forms;
@@ -40,6 +41,14 @@ namespace ElveLor.MobileSetup.Views
 				lblResult.Text = viewModel.Connection.RequestToConnect(url);
 			}
 			else { lblResult.Text = "Please enter a pin"; }
+		}
+		private void ConnectButton_Clicked(object sender, EventArgs e)
+		{
+			WPSPinConnect();
+		}
+		private void PasswordConnectButton_Clicked(object sender, EventArgs e)
+		{
+			WPSConnect();
 		}
 	}
 }

@@ -17,13 +17,12 @@ namespace StandInValve
     public sealed class Valve : IDisposable
     {
         readonly HttpListener listener = new HttpListener();
-        readonly string networkListFile;
         readonly List<string> requests = new List<string>();
         readonly ManualResetEventSlim phoneJoined = new ManualResetEventSlim();
 
         public Valve(string networkListFile)
         {
-            this.networkListFile = networkListFile;
+            NetworkListFile = networkListFile;
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             Port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -34,6 +33,9 @@ namespace StandInValve
         }
 
         public int Port { get; }
+
+        /// <summary>The network list it serves, read afresh at each scan.</summary>
+        public string NetworkListFile { get; }
 
         /// <summary>The address to give HttpClient.DefaultProxy.</summary>
         public Uri Address => new Uri($"http://127.0.0.1:{Port}/");
@@ -78,10 +80,10 @@ namespace StandInValve
             lock (requests) requests.Add(line);
             Console.WriteLine("[valve] " + line);
 
-            var firmware = Path.GetExtension(networkListFile);
+            var firmware = Path.GetExtension(NetworkListFile);
             string reply = null;
             if (path == "/rpc/wifi.scan" && firmware == ".json" || path == "/scan_results.txt" && firmware == ".txt")
-                reply = File.ReadAllText(networkListFile);
+                reply = File.ReadAllText(NetworkListFile);
             else if (path == "/connect")
                 reply = request.Url.Query.TrimStart('?');
             else if (request.HttpMethod == "POST" && (path == "/rpc/Config.Set" || path == "/rpc/Config.Save"))

@@ -9,14 +9,15 @@ namespace ElveLor.MobileSetup.Tests
     public class ConnectionsViewModelTests
     {
         [Fact]
-        public void TextFirmwareListFallsBackFromWifiScanAndIsShownStrongestFirst()
+        public void TextFirmwareListFallsBackFromWifiScanAndIsShownStrongestFirstThenTheSpecialEntries()
         {
             using var valve = ValveStart.Start(".txt", ValveStart.TextNetworks);
 
             var connections = new ConnectionsViewModel().Connections;
 
             Assert.Equal(new[] { "GET /rpc/wifi.scan", "GET /scan_results.txt" }, valve.Requests);
-            Assert.Equal(new[] { "Cafe-Guest", "HomeNet" }, connections.Select(c => c.ConnectionName));
+            Assert.Equal(new[] { "Cafe-Guest", "HomeNet", "Add network manually", "Add Via WPS" }, connections.Select(c => c.ConnectionName));
+            connections = connections.Take(2).ToList();
             Assert.Equal(new[] { "Very Good Signal", "Poor Signal" }, connections.Select(c => c.SignalStrength));
             Assert.Equal(new[] { "fourbars.png", "twobars.png" }, connections.Select(c => c.SignalStrengthImageSource));
             Assert.Equal(new[] { null, "lock.png" }, connections.Select(c => c.IsSecureImageSource));
@@ -24,14 +25,15 @@ namespace ElveLor.MobileSetup.Tests
         }
 
         [Fact]
-        public void JsonFirmwareListIsShownStrongestFirst()
+        public void JsonFirmwareListIsShownStrongestFirstThenTheSpecialEntries()
         {
             using var valve = ValveStart.Start(".json", ValveStart.JsonNetworks);
 
             var connections = new ConnectionsViewModel().Connections;
 
             Assert.Equal(new[] { "GET /rpc/wifi.scan" }, valve.Requests);
-            Assert.Equal(new[] { "Lobby", "Office" }, connections.Select(c => c.ConnectionName));
+            Assert.Equal(new[] { "Lobby", "Office", "Add network manually", "Add Via WPS" }, connections.Select(c => c.ConnectionName));
+            connections = connections.Take(2).ToList();
             Assert.Equal(new[] { "Good Signal", "Very Poor Signal" }, connections.Select(c => c.SignalStrength));
             Assert.Equal(new[] { "threebars.png", "onebars.png" }, connections.Select(c => c.SignalStrengthImageSource));
             Assert.Equal(new[] { string.Empty, "lock.png" }, connections.Select(c => c.IsSecureImageSource));
