@@ -25,20 +25,19 @@ namespace StandInValve
             NetworkListFile = networkListFile;
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
-            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            listener.Prefixes.Add($"http://+:{Port}/");
+            Address = new Uri($"http://127.0.0.1:{port}/");
+            listener.Prefixes.Add($"http://+:{port}/");
             listener.Start();
             Task.Run(Listen);
         }
-
-        public int Port { get; }
 
         /// <summary>The network list it serves, read afresh at each scan.</summary>
         public string NetworkListFile { get; }
 
         /// <summary>The address to give HttpClient.DefaultProxy.</summary>
-        public Uri Address => new Uri($"http://127.0.0.1:{Port}/");
+        public Uri Address { get; }
 
         /// <summary>Each request answered: method, path with query, body.</summary>
         public List<string> Requests
