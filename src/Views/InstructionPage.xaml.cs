@@ -22,11 +22,11 @@ namespace ElveLor.MobileSetup.Views
 
 		public async void NavigateToConnectionsPage(object sender, EventArgs e)
 		{
-			var connectionsPage = new ConnectionsPage();
-			// Only a TimeoutException from the push becomes an alert; other exceptions leave this
-			// handler uncaught.
+			// Built inside the try so that the scan's TimeoutException becomes an alert; other
+			// exceptions leave this handler uncaught.
 			try
 			{
+				var connectionsPage = new ConnectionsPage();
 				await NavHelper.PushModalAsync(connectionsPage);
 			}
 			catch (TimeoutException ex)

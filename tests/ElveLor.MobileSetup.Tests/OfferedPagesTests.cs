@@ -30,6 +30,10 @@ namespace ElveLor.MobileSetup.Tests
             using var s = new PhoneSession();
             s.App.MainPage = new InstructionPage();
 
+            s.Tap("Continue");
+            Assert.IsType<InstructionPage>(s.Top);
+            Assert.Contains("A Connection Error Occurred", s.Output.ToString());
+
             s.Tap("Connect To Valve");
             s.Tap("Continue");
             Assert.IsType<ConnectionsPage>(s.Top);
