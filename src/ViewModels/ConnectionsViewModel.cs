@@ -173,6 +173,7 @@ namespace ElveLor.MobileSetup.ViewModels
                         c.SecName = WiFiArray[i + 3];
                         c.Found = false;
                         c.NewLoc = 0;
+                        c.SSID = WiFiArray[i + 1];
                         // Substring(0, 3) throws on security names shorter than three characters,
                         // and that exception empties the whole result via the catch below.
                         if (c.SecName.Substring(0, 3) == "WPA" || c.SecName.Substring(0, 3) == "WEP")
@@ -192,7 +193,6 @@ namespace ElveLor.MobileSetup.ViewModels
                         if (!c.Found)
                         {
                             c.BSSID = WiFiArray[i + 6];
-                            c.SSID = WiFiArray[i + 1];
                             c.Channel = Convert.ToInt32(WiFiArray[i + 5]);
                             connections.Add(c);
                         }
@@ -235,9 +235,9 @@ namespace ElveLor.MobileSetup.ViewModels
 
         public void TranslateSignalStrength(Connection connection)
         {
-            // Readings above -40 dBm fall outside every band and keep whatever strength text and
-            // image they already had.
-            if (connection.RSSI <= -40)
+            // A reading of 0 or more is no real reading and keeps whatever strength text and image
+            // it already had.
+            if (connection.RSSI < 0)
             {
                 if (connection.RSSI > -55)
                 {

@@ -80,8 +80,8 @@ namespace ElveLor.MobileSetup.Views
             }
             else 
             {
-                //WARNING IF BLANK
-                if (txtPassWord.Text != String.Empty && txtPassWord.Text != null)
+                //WARNING IF BLANK, unless the network is open (Auth 0)
+                if (viewModel.Connection.Auth == 0 || txtPassWord.Text != String.Empty && txtPassWord.Text != null)
                 {
                     // Sub routine to build config for json
                     ConfigurationSettingsSetDataContract config = new ConfigurationSettingsSetDataContract();
@@ -95,7 +95,7 @@ namespace ElveLor.MobileSetup.Views
                     config.config.wifi.sta = new WifiSTADetailsDataContract();
                     config.config.wifi.sta.enable = true;
                     config.config.wifi.sta.ssid = viewModel.Connection.SSID;
-                    config.config.wifi.sta.pass = txtPassWord.Text;
+                    config.config.wifi.sta.pass = txtPassWord.Text ?? String.Empty;
 
                     var json = JsonConvert.SerializeObject(config);
 
@@ -109,7 +109,7 @@ namespace ElveLor.MobileSetup.Views
                     var saveJson = JsonConvert.SerializeObject(saveconfigobj);
 
                     var saveuri = "http://192.168.0.1/rpc/Config.Save";
-                    client.PostAsync(new Uri(saveuri), new StringContent(saveJson, System.Text.Encoding.UTF8, "application/json"));
+                    response = client.PostAsync(new Uri(saveuri), new StringContent(saveJson, System.Text.Encoding.UTF8, "application/json"));
                     response.Wait();
                     return;
                 }

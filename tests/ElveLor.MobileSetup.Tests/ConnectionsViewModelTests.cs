@@ -41,6 +41,16 @@ namespace ElveLor.MobileSetup.Tests
         }
 
         [Fact]
+        public void ATextRecordRepeatingAnIdIsListedOnce()
+        {
+            using var valve = ValveStart.Start(".txt", ValveStart.TextNetworks + "1\n486F6D654E6574\n4194308\nWPA2 AES\n-80\n6\naa:bb:cc:00:00:01\n0\n");
+
+            var connections = new ConnectionsViewModel().Connections;
+
+            Assert.Equal(new[] { "Cafe-Guest", "HomeNet", "Add network manually", "Add Via WPS" }, connections.Select(c => c.ConnectionName));
+        }
+
+        [Fact]
         public void ScanFailsWhenTheValveDoesNotAnswerOrHasNoUsableList()
         {
             using (ValveStart.Start(".txt", ValveStart.TextNetworks, phoneJoined: false))

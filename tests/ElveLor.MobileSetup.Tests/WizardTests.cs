@@ -119,6 +119,19 @@ namespace ElveLor.MobileSetup.Tests
         }
 
         [Fact]
+        public void AnOpenJsonNetworkIsJoinedWithAnEmptyPassword()
+        {
+            using var s = new PhoneSession(".json", ValveStart.JsonNetworks);
+            s.WalkToNetworkList();
+
+            s.Tap("Lobby");
+            s.Tap("CONNECT");
+
+            Assert.IsType<StepFivePage>(s.Top);
+            Assert.Equal("POST /rpc/Config.Set {\"config\":{\"wifi\":{\"ap\":{\"enable\":false},\"sta\":{\"enable\":true,\"ssid\":\"Lobby\",\"pass\":\"\"}}}}", s.Valve.Requests[1]);
+        }
+
+        [Fact]
         public void JoiningAJsonNetworkSetsThenSavesTheConfigThenShowsStepFive()
         {
             using var s = new PhoneSession(".json", ValveStart.JsonNetworks);
