@@ -16,15 +16,13 @@ namespace ElveLor.MobileSetup.Views
         
         public async void NavigateToEvolveWizard()
         {
-            var changePB = new EvolveStepOnePage();
-            Application.Current.MainPage = changePB;
+            Application.Current.MainPage = new EvolveStepOnePage();
             App.IsEvolve = true;
         }
 
         public async void NavigateToWaterCareWizard()
         {
-            var changePB = new WaterCareStepOnePage();
-            Application.Current.MainPage = changePB;
+            Application.Current.MainPage = new WaterCareStepOnePage();
             App.IsEvolve = false;
         }
         public void GiveImagesClickEvent() {
