@@ -161,7 +161,7 @@ namespace ElveLor.MobileSetup.ViewModels
                     // The bound is rounded down to whole blocks of eight, but starting at 1 means
                     // a trailing partial record can still be read past the end; for 17 lines,
                     // records start at 1 and 9, and the second reads lines 9..16.
-                    for (var i = 1; i < (Convert.ToInt32(WiFiArray.Length / 8) * 8) + 1; i += 8)
+                    for (var i = 1; i < (WiFiArray.Length / 8 * 8) + 1; i += 8)
                     {
                         var c = new Connection();
 
@@ -229,8 +229,7 @@ namespace ElveLor.MobileSetup.ViewModels
                 char encoded = (char)integer;
                 ConnectionNameBuilder.Add(encoded);
             }
-            var str = String.Concat(ConnectionNameBuilder.ToArray());
-            connection.ConnectionName = str;
+            connection.ConnectionName = String.Concat(ConnectionNameBuilder.ToArray());
         }
 
         public void TranslateSignalStrength(Connection connection)
